@@ -967,7 +967,7 @@ public class Game : MonoBehaviour{
 				newSn();
 				Hatch_point = "-";
 			}else{//hatching
-				tex.text = (int)phase + "分";
+				tex.text = (int)-phase + "分";
 				ti.color = new Color(0,0,0,1);
 				ti.text = "孵蛋中...";
 				over.gameObject.SetActive(true);

@@ -345,7 +345,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
             {
                 if(Combined == 0)
                 {
-                    Weight--;
+                    Begin_weight--;
                     // finishCombin resets Heat_time and calls FlushInfo again. The nested call
                     // sees wd near 0, so it does not come back here.
                     finishCombin();

@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,12 +10,14 @@ using Xunit;
 // Drives the game through the start's own input lines, on a fresh scene and empty prefs.
 static class Play
 {
-    public static string log;
-
-    public static void New(bool intro = false)
+    // A new game; without the intro unless asked. `set` edits the save before the start.
+    public static void New(bool intro = false, Action set = null)
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
         if (!intro) PlayerPrefs.SetInt("flash0", 1);
+        if (set != null) { Restart(); Do("wait 7"); set(); }
         Restart();
     }
 
@@ -29,5 +34,19 @@ static class Play
         foreach (var line in lines) last = Host.Do(line);
         return last;
     }
-    public static string Log => Debug.output.ToString();
+
+    public static string Ago(double hours) => DateTime.Now.AddHours(-hours).ToString();
+
+    // Pet n's place on the canvas, as `look` prints it.
+    public static Vector2 At(int n)
+    {
+        var m = Regex.Match(Do("look"), "pet " + n + @" at \((\S+), (\S+)\)");
+        return m.Success ? new Vector2(float.Parse(m.Groups[1].Value), float.Parse(m.Groups[2].Value)) : new Vector2(9999, 9999);
+    }
+
+    public static string DragOnto(int n, int other)
+    {
+        var p = At(other);
+        return Do("drag " + n + " " + p.x + " " + p.y);
+    }
 }
