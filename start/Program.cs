@@ -29,8 +29,7 @@ public static class Host
 
     static string PathOf(Transform t) => t.parent == canvas || t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    static System.Collections.Generic.IEnumerable<Transform> Shown() =>
-        Scene.Walk(canvas).Concat(Scene.Walk(Game.instance ? Game.instance.transform : canvas)).Where(Visible).ToList();
+    static System.Collections.Generic.List<Transform> Shown() => Scene.Walk(canvas).Where(Visible).ToList();
 
     static Pet FindPet(string nob) =>
         Shown().Select(t => t.GetComponent<Pet>()).FirstOrDefault(p => p != null && p.Nober + "" == nob);

@@ -62,7 +62,7 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + rng.Next(0, 1000001) / 1000000f * (max - min);
     }
 
     public static class Debug
@@ -194,8 +194,8 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (var c in transform.children.ToArray()) c.gameObject.Kill();
-            transform.SetParent(null);
-            Engine.roots.Remove(this);
+            if (transform.parent is null) Engine.roots.Remove(this);
+            else transform.parent.children.Remove(transform);
             destroyed = true;
             foreach (var c in components) c.destroyed = true;
         }
@@ -257,7 +257,7 @@ namespace UnityEngine
             if (parent is null) Engine.roots.Remove(gameObject);
             else parent.children.Remove(this);
             parent = newParent;
-            if (newParent is null) { if (!destroyed) Engine.roots.Add(gameObject); }
+            if (newParent is null) Engine.roots.Add(gameObject);
             else newParent.children.Add(this);
         }
 
