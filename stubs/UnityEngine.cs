@@ -390,6 +390,7 @@ namespace UnityEngine
         {
             time = 0;
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
+            lateUpdate = null;
             Resources.items.Clear();
             DG.Tweening.Core.TweenManager.tweens.Clear();
         }
