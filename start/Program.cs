@@ -52,15 +52,15 @@ public static class Host
                 return Look();
             case "tap" when w.Length == 3 && w[1] == "pet":
             case "drag" when w.Length == 4:
-                var pet = FindPet(w[w[0] == "tap" ? 2 : 1]);
+                bool drag = w[0] == "drag";
+                var pet = FindPet(w[drag ? 1 : 2]);
                 if (pet == null) return "no pet " + line + "\n";
                 var at = (Vector2)pet.transform.position;
                 pet.OnPointerDown(new PointerEventData { position = at });
-                var to = w[0] == "tap" ? new PointerEventData { position = at }
-                    : new PointerEventData { position = Screen(float.Parse(w[2], inv), float.Parse(w[3], inv)) };
-                if (w[0] == "drag") pet.OnDrag(to);
+                var to = new PointerEventData { position = drag ? Screen(float.Parse(w[2], inv), float.Parse(w[3], inv)) : at };
+                if (drag) pet.OnDrag(to);
                 pet.OnPointerUp(to);
-                if (w[0] == "drag") pet.OnEndDrag(to);
+                if (drag) pet.OnEndDrag(to);
                 return "";
             case "tap" when w.Length == 2:
                 var hit = Shown().LastOrDefault(t => (t.GetComponent<Button>() != null || t.GetComponent<Toggle>() != null)

@@ -67,25 +67,23 @@ namespace DG.Tweening
             return t;
         }
 
-        static Tweener Vec(Transform tr, bool world, float d, Func<Vector3, bool, Vector3> end) => Add(tr, d, rel =>
+        // A vector read by get when the tween starts and moved towards end(start, relative).
+        static Tweener Vec(Transform tr, Func<Vector3> get, Action<Vector3> set, float d, Func<Vector3, bool, Vector3> end) => Add(tr, d, rel =>
         {
-            Vector3 s = world ? tr.position : tr.localPosition, e = end(s, rel);
-            return p => { if (world) tr.position = Vector3.Lerp(s, e, p); else tr.localPosition = Vector3.Lerp(s, e, p); };
+            Vector3 s = get(), e = end(s, rel);
+            return p => set(Vector3.Lerp(s, e, p));
         });
 
         static Func<Vector3, bool, Vector3> To(Vector3 v) => (s, rel) => rel ? s + v : v;
+        static Func<Vector3, bool, Vector3> ToX(float x) => (s, rel) => new Vector3(rel ? s.x + x : x, s.y, s.z);
 
-        public static Tweener DOMove(this Transform t, Vector3 to, float d) => Vec(t, true, d, To(to));
-        public static Tweener DOMoveX(this Transform t, float x, float d) => Vec(t, true, d, (s, rel) => new Vector3(rel ? s.x + x : x, s.y, s.z));
-        public static Tweener DOLocalMove(this Transform t, Vector3 to, float d) => Vec(t, false, d, To(to));
-        public static Tweener DOLocalMoveX(this Transform t, float x, float d) => Vec(t, false, d, (s, rel) => new Vector3(rel ? s.x + x : x, s.y, s.z));
-        public static Tweener DOLocalMoveY(this Transform t, float y, float d) => Vec(t, false, d, (s, rel) => new Vector3(s.x, rel ? s.y + y : y, s.z));
-
-        public static Tweener DOScale(this Transform t, Vector3 to, float d) => Add(t, d, rel =>
-        {
-            Vector3 s = t.localScale, e = rel ? s + to : to;
-            return p => t.localScale = Vector3.Lerp(s, e, p);
-        });
+        public static Tweener DOMove(this Transform t, Vector3 to, float d) => Vec(t, () => t.position, v => t.position = v, d, To(to));
+        public static Tweener DOMoveX(this Transform t, float x, float d) => Vec(t, () => t.position, v => t.position = v, d, ToX(x));
+        public static Tweener DOLocalMove(this Transform t, Vector3 to, float d) => Vec(t, () => t.localPosition, v => t.localPosition = v, d, To(to));
+        public static Tweener DOLocalMoveX(this Transform t, float x, float d) => Vec(t, () => t.localPosition, v => t.localPosition = v, d, ToX(x));
+        public static Tweener DOLocalMoveY(this Transform t, float y, float d) =>
+            Vec(t, () => t.localPosition, v => t.localPosition = v, d, (s, rel) => new Vector3(s.x, rel ? s.y + y : y, s.z));
+        public static Tweener DOScale(this Transform t, Vector3 to, float d) => Vec(t, () => t.localScale, v => t.localScale = v, d, To(to));
         public static Tweener DOScale(this Transform t, float to, float d) => t.DOScale(new Vector3(to, to, to), d);
 
         // Goes through the points in turn from the current place, in equal shares of the time.

@@ -155,7 +155,7 @@ public static class Scene
         game.auSources = new[] { C<AudioSource>(host) };
         Engine.Register(() =>
         {
-            foreach (var g in items) if (g.GetComponent<GridLayoutGroup>().enabled) g.GetComponent<GridLayoutGroup>().Layout();
+            foreach (var grid in items) if (grid.GetComponent<GridLayoutGroup>() is var g && g.enabled) g.Layout();
         });
 
         BuildPrefabs();
