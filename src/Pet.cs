@@ -687,7 +687,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         }
         if(b)
         {
-            if(Game.instance.Food > food_inv)
+            if(Game.instance.Food > food_inv*(1+Grade))
             {
                 canDrag = false;
                 Eat();
