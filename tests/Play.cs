@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -13,7 +12,6 @@ static class Play
     // A new game; without the intro unless asked. `set` edits the save before the start.
     public static void New(bool intro = false, Action set = null)
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
         if (!intro) PlayerPrefs.SetInt("flash0", 1);
