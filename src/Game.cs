@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using UnityEngine.Advertisements;
 
 
-using admob;//new add
+using admob;
 
 public class Game : MonoBehaviour{
 	public static Game instance ;
@@ -16,7 +16,7 @@ public class Game : MonoBehaviour{
 	private Animator ani;
 	public Text score_lab;
 	public Transform cav;
-	public GameObject gameScence;//new add
+	public GameObject gameScence;
 	public Transform flash;
 
 	public Transform[] sn_items;
@@ -32,7 +32,7 @@ public class Game : MonoBehaviour{
 		pause,
 		over
 	}
-	private State game_state;//新增属性
+	private State game_state;
 
 	[HideInInspector] public int currentAct_index = 0;
 
@@ -142,7 +142,6 @@ public class Game : MonoBehaviour{
 	}
 
 
-	//---------new add
 	private void showStartInfo(){
 		if(PlayerPrefs.GetInt("start_help",0) == 0){
 			PlayerPrefs.SetInt("start_help",1);
@@ -380,7 +379,6 @@ public class Game : MonoBehaviour{
 		return Random.Range(0,2);
 	}
 
-	//new add
 	private void newSn(){
 		// The egg hatches into the pen it was started from. This can switch the visible pen before
 		// the pet is added.
@@ -599,7 +597,6 @@ public class Game : MonoBehaviour{
 		setFarm_str0(farm_no,newstr);
 		Debug.Log (" add:" + farm_no + ",farm data=" + newstr);
 	}
-	//new add-module
 	public float flashSn(Transform sn,float a = 0,float t = 0.3f){
 		for(int i = 0;i<2;i++){
 			// Yoyo loops 14 × t, but the screen is locked only for 8 × t. For example, with the
@@ -611,7 +608,6 @@ public class Game : MonoBehaviour{
 		return time;
 	}
 	//others
-	//new add : -three args
 	public void showMoneyStr(string info,Transform tr,TweenCallback func = null){
 		var moneys = cav.Find ("money_str");
 		moneys.gameObject.SetActive (true);
@@ -629,7 +625,6 @@ public class Game : MonoBehaviour{
 		sound_ok();
 	}
 
-	//new add
 	private float showHelpInfo(string info,Transform target,int type = 0,float time = 4f){
 		if(!target){//target == null
 			Debug.LogWarning ("warn:target=null");
@@ -822,7 +817,6 @@ public class Game : MonoBehaviour{
 		choose_sn = obj;
 	}
 
-	//new add
 	private void showGameSence(){
 		game_state = State.playing;
 		gameScence.SetActive (true);
@@ -863,7 +857,7 @@ public class Game : MonoBehaviour{
 	}
 
 	//-----------操作界面
-	//---hitch act-------new add
+	//---hatch act
 	private void Hatch(Transform tran){
 		
 		if(isHatching()){//only one
@@ -1082,7 +1076,7 @@ public class Game : MonoBehaviour{
 	}
 	
 	
-	//伥招 handBook
+	//handBook
 	private void showHandBook(){
 		var ca = cav.Find ("handBook");
 		ca.gameObject.SetActive (true);
@@ -1197,7 +1191,6 @@ public class Game : MonoBehaviour{
 		}
 	}
 
-	//new add
 	private IEnumerator sortSn(){
 		while(true){
 			var sns = sn_items [currentAct_index];
