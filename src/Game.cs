@@ -769,7 +769,7 @@ public class Game : MonoBehaviour{
 		string heat_time =  sn_script.Heat_time;
 		var heattext = heat.GetComponent<Text> ();
 		if(!sn_script.isHeating ()){
-			heat.GetComponent<Text> ().text = "发情：否";
+			heattext.text = "发情：否";
 			heattext.color = Color.black;
 		}else{
 			// The remaining heat time is heat_inv minus the seconds elapsed, shown in whole
@@ -891,7 +891,6 @@ public class Game : MonoBehaviour{
 		//start hatch
 		var hs = cav.Find("egg/time");
 		var tex = hs.GetComponent<Text>();
-		var pos_from = (Vector2)tran.localPosition;
 
 		var o = Instantiate(Resources.Load("egg" + egg_no)) as GameObject;
 		o.name = "hatch" + egg_no;
@@ -1009,7 +1008,7 @@ public class Game : MonoBehaviour{
 		string[] arr = SellSpe_info.Split (',');
 		int sex_type = int.Parse (arr [1]);
 		int grade_res = int.Parse (arr [0]);
-		string str = "某人重金求购骚脑" + SellSpe_count + "只: " + grade [grade_res] + sex [sex_type] +""+ arr[2]+"kg以上";
+		string str = "某人重金求购骚脑" + SellSpe_count + "只: " + grade [grade_res] + sex [sex_type] + arr[2]+"kg以上";
 		return str;
 	}
 
@@ -1247,7 +1246,7 @@ public class Game : MonoBehaviour{
 			o.localPosition = new Vector2(sn_pos.x,sn_pos.y-100);
 			Tool.addBt_act(o);
 			o.SetSiblingIndex(1);
-			instance.sound_click(6);
+			sound_click(6);
 			bian_no++;
 		}
 	}
@@ -1260,7 +1259,7 @@ public class Game : MonoBehaviour{
 		switch(UnityEngine.Random.Range(0,4)){
 			case 0:
 				showInfo("没消化的饲料",()=>{
-					var to_tr = instance.gameScence.transform.Find("up/food");
+					var to_tr = gameScence.transform.Find("up/food");
 					if(Food >= 1){
 						showMoneyStr("饲料已满",to_tr,()=>{
 								Destroy (bian.gameObject);
@@ -1277,7 +1276,7 @@ public class Game : MonoBehaviour{
 				break;
 		case 1:
 			showInfo("不知哪吃的金钱",()=>{
-				var to_tr = instance.gameScence.transform.Find("up/money");
+				var to_tr = gameScence.transform.Find("up/money");
 				int sub_money = UnityEngine.Random.Range(1,200)*grade;
 				showMoneyStr("+$" + sub_money,to_tr,()=>{
 						Money += sub_money;
@@ -1551,7 +1550,7 @@ public class Game : MonoBehaviour{
 				float width = rtra.rect.width;
 				currentAct_index = 1;
 				//play ani
-				acts.DOLocalMoveX(-width,0.5f).OnComplete(()=>{});
+				acts.DOLocalMoveX(-width,0.5f);
 				lock_screen(0.5f);
 			break;
 		case "into0":
@@ -1559,7 +1558,7 @@ public class Game : MonoBehaviour{
 			var acts_song = GameObject.Find ("acts").transform;
 			currentAct_index = 0;
 			//play ani
-			acts_song.DOLocalMoveX(0,t).OnComplete(()=>{});
+			acts_song.DOLocalMoveX(0,t);
 			lock_screen(t);
 			Debug.Log ("current act index=" + currentAct_index);
 			break;

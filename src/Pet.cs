@@ -64,7 +64,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
             float time = 1;
             transform.DOKill();
             float delay = UnityEngine.Random.Range(0.5f,1);
-            transform.DOLocalMove(init_pt,time).SetDelay(delay).OnComplete(delegate{});
+            transform.DOLocalMove(init_pt,time).SetDelay(delay);
 
             Game.instance.Sleep = 1;
             Game.instance.lock_screen(time);
@@ -401,7 +401,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                 }
             }
             Transform jt_ary = transform.Find("leg");
-            jt_ary.GetComponent<Image>().color = Tool.getColor((float)200,255,204,255);
+            jt_ary.GetComponent<Image>().color = Tool.getColor(200,255,204,255);
         }
         
         
@@ -507,7 +507,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     }
     public void OnPointerUp(PointerEventData eventData)
     {
-        float d = ((transform.localPosition-(Vector3)pre_pt)).magnitude;
+        float d = (transform.localPosition-(Vector3)pre_pt).magnitude;
         // Moving less than 5 units between press and release counts as a tap and opens the info
         // panel.
         if(d < 5)
@@ -521,7 +521,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         var position = eventData.position;
         Vector2 localPos = new Vector2();
         // 使用RectTransformUtility.ScreenPointToLocalPointInRectangle T将屏幕坐标转化为具体的ui组件可以使用的坐标，并且进行了区域限制
-        bool isRect = RectTransformUtility.ScreenPointToLocalPointInRectangle
+        RectTransformUtility.ScreenPointToLocalPointInRectangle
             (transform.parent.GetComponent<RectTransform>(), position, eventData.enterEventCamera, out localPos);
         transform.DOKill();
         
@@ -563,7 +563,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                     {
                         r.DOKill();
                         script.canDrag = false;
-                        GetComponent<Pet>().canDrag = false;
+                        canDrag = false;
 
                         int r_og = Sex == 0 ? 10:-10;
                         Vector2 cld_pt = new Vector2(r.localPosition.x+5,r.localPosition.y+r_og)
@@ -580,7 +580,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                                 transform.DOLocalMove(pre_pt,0.5f).OnComplete(
                                 delegate{
                                     script.canDrag = true;
-                                    GetComponent<Pet>().canDrag = true;
+                                    canDrag = true;
                                     //成功生成egg
                                     int egg_grade = createEgg(Grade,script.Grade);
                                     Debug.Log("egg_type="+egg_grade);
@@ -592,7 +592,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                                     Transform tmp_tr = r;
                                     // The egg appears below whichever partner is female (Sex 1).
                                     if(Sex == 1){tmp_tr = transform;}
-                                    Vector2 egg_pt = (Vector2)Tool.get_coord(tmp_tr,Game.instance.cav);
+                                    Vector2 egg_pt = Tool.get_coord(tmp_tr,Game.instance.cav);
                                     egg_tr.localPosition = new Vector2(egg_pt.x,egg_pt.y-50);
 
                                     egg_tr.DOScale(new Vector2(1,1),0.5f).OnComplete(
@@ -665,7 +665,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         var position = eventData.position;
         Vector2 localPos = new Vector2();
 
-        bool isRect = RectTransformUtility.ScreenPointToLocalPointInRectangle
+        RectTransformUtility.ScreenPointToLocalPointInRectangle
             (Game.instance.cav.GetComponent<RectTransform>(), position, eventData.enterEventCamera, out localPos);
         bool b = false;
         int x = 450;

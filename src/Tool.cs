@@ -76,9 +76,7 @@ public class Tool : MonoBehaviour
     /// </summary>
     public static float getSecondToNow(string begin_time)
     {
-        DateTime now = DateTime.Now;
-        double abc = (now-DateTime.Parse(begin_time)).TotalSeconds;
-        return (float)abc;
+        return (float)(DateTime.Now-DateTime.Parse(begin_time)).TotalSeconds;
     }
 
     /// <summary>
@@ -86,8 +84,7 @@ public class Tool : MonoBehaviour
     /// </summary>
     public static float getSecond(string time1,string time0)//time1-time0
     {
-        double abc = (DateTime.Parse(time1)-DateTime.Parse(time0)).TotalSeconds;
-        return (float)abc;
+        return (float)(DateTime.Parse(time1)-DateTime.Parse(time0)).TotalSeconds;
     }
 
     public int activeTime_second(string eat_time)
@@ -153,7 +150,6 @@ public class Tool : MonoBehaviour
     /// </summary>
     public static Vector3 getCombinRate(int g0,int g1)
     {
-        Vector3 res = Vector3.zero;
         if(list == null)
         {
             list = new ArrayList(3);
@@ -164,9 +160,7 @@ public class Tool : MonoBehaviour
             list.Add(r1);
             list.Add(r2);
         }
-        res = (Vector3)list[g0]+(Vector3)list[g1];
-
-        return res;
+        return (Vector3)list[g0]+(Vector3)list[g1];
     }
     public static Transform loadTr(string name)
     {
