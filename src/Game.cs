@@ -148,7 +148,7 @@ public class Game : MonoBehaviour{
 			var obj = Tool.loadTr("start_info");
 			obj.localScale = Vector2.zero;
 			obj.localPosition =Vector2.zero;
-			obj.DOScale(new Vector2(1,1),1f);
+			obj.DOScale(Vector2.one,1f);
 			Tool.addBt_act(obj);
 		}
 	}
@@ -405,7 +405,7 @@ public class Game : MonoBehaviour{
 			num =  sex_type == 0 ? 10 : 9;
 			break;
 		case 1:
-			num =  sex_type == 0 ? 2 : 2;
+			num = 2;
 			break;
 		case 2:
 			num =  sex_type == 0 ? 1 : 2;
@@ -612,7 +612,7 @@ public class Game : MonoBehaviour{
 		var moneys = cav.Find ("money_str");
 		moneys.gameObject.SetActive (true);
 		var tes = moneys.GetComponent<Text> ();
-		tes.color = new Color(0,0,0);
+		tes.color = Color.black;
 		tes.text = info;
 		moneys.localPosition = Tool.get_coord (tr,cav);
 		
@@ -647,7 +647,7 @@ public class Game : MonoBehaviour{
 		var cir = tr.Find ("cir");//for remove bt
 		var text = tr.Find ("text");
 		tr.localPosition = Vector2.zero;
-		tr.localScale = new Vector2 (1,1);
+		tr.localScale = Vector2.one;
 		text.GetComponent<Text>().text = info;
 		hand.localPosition = Tool.get_coord (target,cav);
 		cir.localPosition = hand.localPosition;
@@ -722,7 +722,7 @@ public class Game : MonoBehaviour{
 		}
 		
 
-		tr.DOScale(new Vector2(1,1),0.5f).OnComplete(()=>{
+		tr.DOScale(Vector2.one,0.5f).OnComplete(()=>{
 				tr.DOScale(Vector2.zero,0.3f).SetDelay(2);
 		});
 		lock_screen(3);
@@ -737,7 +737,7 @@ public class Game : MonoBehaviour{
 		var text = tr.GetChild (0).GetComponent<Text>();
 		text.text = info;
 		float t = 3f;
-		tr.DOScale(new Vector2(1,1),0.5f).OnComplete(()=>{
+		tr.DOScale(Vector2.one,0.5f).OnComplete(()=>{
 			tr.DOScale(Vector2.zero,0.3f).SetDelay(2);
 		});
 		if(func !=null){
@@ -918,7 +918,7 @@ public class Game : MonoBehaviour{
 		}
 		float t = 0.5f;
 		egg.DOLocalMove(new Vector2(0,100),t);
-		egg.DOScale(new Vector2(1,1),t).OnComplete(()=>{
+		egg.DOScale(Vector2.one,t).OnComplete(()=>{
 			egg.GetComponent<Image>().DOFade(0.2f,1).SetDelay(1).OnComplete(()=>{
 					Destroy(egg.gameObject);
 			});
@@ -928,7 +928,7 @@ public class Game : MonoBehaviour{
 			// already been decremented.
 			Hatch_point = System.DateTime.Now.AddMinutes(time).ToString();
 			var ti = cav.Find("egg/egging").GetChild(0).GetComponent<Text>();
-			ti.color = new Color(0,0,0);
+			ti.color = Color.black;
 			ti.text = "孵蛋中。。";
 			var over = cav.Find("egg/finish_egg");
 			over.gameObject.SetActive(true);
@@ -961,7 +961,7 @@ public class Game : MonoBehaviour{
 				Hatch_point = "-";
 			}else{//hatching
 				tex.text = (int)-phase + "分";
-				ti.color = new Color(0,0,0,1);
+				ti.color = Color.black;
 				ti.text = "孵蛋中...";
 				over.gameObject.SetActive(true);
 				over.GetChild(0).GetComponent<Text>().text = "$" + hatch_val[HatchGrade];
@@ -1091,7 +1091,7 @@ public class Game : MonoBehaviour{
 						img.name = "head";
 						var tran = img.transform;
 						tran.SetParent(cas[i]);
-						tran.localScale = new Vector2 (1, 1);
+						tran.localScale = Vector2.one;
 						var spr = getHeat_img(i,j,k);
 						img.GetComponent<Image>().sprite = spr;
 					}
@@ -1170,7 +1170,7 @@ public class Game : MonoBehaviour{
 				Tool.addBt_act(ca.transform);
 				int hType = PlayerPrefs.GetInt("head_type" + i);
 				ca.GetComponent<Image>().sprite = getHeat_img(grade_res,sex_res,hType);
-				ca.transform.localScale = new Vector2(1,1);
+				ca.transform.localScale = Vector2.one;
 				int val = (int)getPrice(i);
 				// The bonus is 30% plus 10% per grade. For example, a gold pet (grade 2) priced
 				// $10000 gets +$5000.

@@ -363,7 +363,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                 int bt_dj = heat_inv-3600*(heatWarn_hour+Grade);
                 if(wd >= bt_dj)
                 {
-                    transform.Find("head").GetComponent<Image>().DOColor(new Color(255f/255,255f/255,255f/255,1), 0.3f).SetLoops(50, LoopType.Yoyo);
+                    transform.Find("head").GetComponent<Image>().DOColor(Color.white, 0.3f).SetLoops(50, LoopType.Yoyo);
                     // The hint flags are global keys, so each hint shows once per install, not
                     // once per pet.
                     if(PlayerPrefs.GetInt("heat1_info",0) == 0)
@@ -439,7 +439,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         Image head_bt = transform.Find("head").GetComponent<Image>();
 
         head_bt.DOKill();
-        head_bt.color = new Color(255f/255,255f/255,255f/255,1);
+        head_bt.color = Color.white;
         FlushInfo();
     }
     /// <summary>
@@ -498,7 +498,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         float n_bl = food_inv*(1+Grade);
         Game.instance.Food -= n_bl;
         Transform jt_ary = transform.Find("leg");
-        jt_ary.GetComponent<Image>().color = Tool.getColor((float)255,255,255,255);
+        jt_ary.GetComponent<Image>().color = Color.white;
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -588,14 +588,14 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                                     Game.instance.sound_click(7);
                                     Transform egg_tr = g.transform;
                                     egg_tr.SetParent(Game.instance.cav);
-                                    egg_tr.localScale = new Vector2(0,0);
+                                    egg_tr.localScale = Vector2.zero;
                                     Transform tmp_tr = r;
                                     // The egg appears below whichever partner is female (Sex 1).
                                     if(Sex == 1){tmp_tr = transform;}
                                     Vector2 egg_pt = Tool.get_coord(tmp_tr,Game.instance.cav);
                                     egg_tr.localPosition = new Vector2(egg_pt.x,egg_pt.y-50);
 
-                                    egg_tr.DOScale(new Vector2(1,1),0.5f).OnComplete(
+                                    egg_tr.DOScale(Vector2.one,0.5f).OnComplete(
                                     delegate{
                                         egg_tr.DOLocalMove(new Vector2(0,-300),0.5f).SetDelay(0.5f).OnComplete(
                                         delegate{
@@ -719,7 +719,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     {
         if(Game.instance.Sleep == 1 || canDrag == false)return -1;
         SetLegAnimated(true);
-        float dration = 1f*59;
+        float dration = 59;
         
         Vector3[] vs = new Vector3[3];
         for(int i = 0;i < 3;++i)

@@ -168,7 +168,7 @@ public class Tool : MonoBehaviour
         Transform Sn = reg.transform;
         reg.name = name;
         Sn.SetParent(Game.instance.cav);
-        Sn.localScale = new Vector2(1,1);
+        Sn.localScale = Vector2.one;
         return Sn;
     }
     /// <summary>
