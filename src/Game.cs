@@ -22,7 +22,7 @@ public class Game : MonoBehaviour{
 	public Transform[] sn_items;
 
 	private const int farm_cap = 16;//最大类别
-	private const int farm_tatol_count = 12;
+	private const int farm_total_count = 12;
 
 	public bool test ;
 	
@@ -451,7 +451,7 @@ public class Game : MonoBehaviour{
 		// the four starter pets 0..3 are written into pen 0 and created. Their numbers are fixed,
 		// so they match the ids listed in the string.
 		if(PlayerPrefs.GetString("farm0",string.Empty) == string.Empty){//start,load ,creat 4 Sn
-			setFarm_str0 (0,",0,1,2,3,");
+			setFarm_str (0,",0,1,2,3,");
 			Farm_cur = 0;
 			addSn (0,0,0,0,true);
 			addSn (1,1,0,0,true);
@@ -470,10 +470,10 @@ public class Game : MonoBehaviour{
 	}
 
 	//write down farm list(save archive) farm0-f
-	private void setFarm_str0(int no,string str){
+	private void setFarm_str(int no,string str){
 		PlayerPrefs.SetString("farm" + no,str);
 	}
-	private string getFarm_str0(int no){
+	private string getFarm_str(int no){
 		return PlayerPrefs.GetString("farm" + no,",");
 	}
 
@@ -481,8 +481,8 @@ public class Game : MonoBehaviour{
 	/// Strips the outer commas: ",0,1,2," becomes "0,1,2". The bare "," default is returned
 	/// unchanged, and loadFarm treats it as empty.
 	/// </summary>
-	private string getFarm_str1(int farm_no){
-		var str = getFarm_str0(farm_no);
+	private string getFarm_ids(int farm_no){
+		var str = getFarm_str(farm_no);
 		if(str.Length > 1)
 			return str.Substring(1,str.Length-2);
 		else
@@ -498,14 +498,14 @@ public class Game : MonoBehaviour{
 			Farm_cur = farm_nob;
 			gameScence.transform.Find("up/farm").GetChild(0).GetComponent<Text>().text = "饲养圈" + (farm_nob + 1);
 			//加载指定索引的饲养场
-			string fam_data = getFarm_str1(farm_nob);
+			string farm_ids = getFarm_ids(farm_nob);
 
-			Debug.Log ("load farm=" + farm_nob + ":" + fam_data);
-			if(fam_data == ","){//空
+			Debug.Log ("load farm=" + farm_nob + ":" + farm_ids);
+			if(farm_ids == ","){//空
 				return ;
 			}
 			//取出精灵数据，显示
-			string[] str = fam_data.Split(',');
+			string[] str = farm_ids.Split(',');
 			if(str.Length > farm_cap){
 				Debug.LogWarning ("err:" + str.Length);
 			}
@@ -576,12 +576,12 @@ public class Game : MonoBehaviour{
 		string str_id = "," + id + ",";
 		// Only the first pen containing the id is edited. An id is expected to live in exactly one
 		// pen.
-		for(int i = 0;i<farm_tatol_count;i++){
-			string farm_data = getFarm_str0(i);
+		for(int i = 0;i<farm_total_count;i++){
+			string farm_data = getFarm_str(i);
 			if(farm_data.Length > 1){
 				if(farm_data.Contains(str_id)){
 					string new_str = farm_data.Replace(str_id,",");
-					setFarm_str0(i,new_str);
+					setFarm_str(i,new_str);
 					Debug.Log ("remove id=" + id + ",data=" + new_str);
 					break;
 				}
@@ -590,11 +590,11 @@ public class Game : MonoBehaviour{
 	}
 	//addIdlist
 	private void addId_farm(int farm_no,int id){
-		string str0 = getFarm_str0(farm_no);
+		string str0 = getFarm_str(farm_no);
 		// The stored string already ends in a comma, so appending "id," keeps the comma-wrapped
 		// format. For example, ",0," becomes ",0,5,".
 		string newstr = str0+ id + ",";
-		setFarm_str0(farm_no,newstr);
+		setFarm_str(farm_no,newstr);
 		Debug.Log (" add:" + farm_no + ",farm data=" + newstr);
 	}
 	public float flashSn(Transform sn,float a = 0,float t = 0.3f){
@@ -787,8 +787,8 @@ public class Game : MonoBehaviour{
 		//hungry
 		float hungry = sn_script.Hunger;
 		hunger.GetComponent<Slider>().value = hungry;
-		var hi = hunger.GetChild(1).GetChild(0);
-		var img = hi.GetComponent<Image>();
+		var fill = hunger.GetChild(1).GetChild(0);
+		var img = fill.GetComponent<Image>();
 		img.color = Color.white;
 		if(hungry <= 0.2f){
 			img.color = Color.red;
@@ -844,10 +844,10 @@ public class Game : MonoBehaviour{
 	private bool isNull_farm(int nob = -1){
 		if(nob == -1)
 			nob = Farm_cur;
-		var fam_data = getFarm_str1(nob);
-		if(fam_data.Length <= 1) return true;
+		var farm_ids = getFarm_ids(nob);
+		if(farm_ids.Length <= 1) return true;
 
-		string[] str = fam_data.Split(',');
+		string[] str = farm_ids.Split(',');
 		// A pen has room while it holds fewer than farm_cap (16) ids. A pen that is empty (length
 		// ≤ 1) always counts as having room.
 		if(str.Length < farm_cap){
@@ -977,10 +977,10 @@ public class Game : MonoBehaviour{
 	}
 
 	private void showFarm(){
-		var song = cav.Find ("farm");
-		song.gameObject.SetActive (true);
+		var window = cav.Find ("farm");
+		window.gameObject.SetActive (true);
 
-		var its = song.Find ("items");
+		var its = window.Find ("items");
 		// i only counts the loop down. The buttons are walked in order j = 0..count-1, and each
 		// index j is also the pen number.
 		for(int i = its.childCount-1,j=0;i>=0;i--,j++){
@@ -1017,9 +1017,9 @@ public class Game : MonoBehaviour{
 		int day = now.Day;
 
 		//query today's info
-		var sae = cav.Find ("sell_spe");
-		sae.gameObject.SetActive (true);
-		sae.Find ("snView").gameObject.SetActive (false);
+		var window = cav.Find ("sell_spe");
+		window.gameObject.SetActive (true);
+		window.Find ("snView").gameObject.SetActive (false);
 		// A new request is rolled when the day of the month differs from the stored one. Opening
 		// the screen on the same day of a different month keeps the old request. Half of the rolls
 		// give no request ("-").
@@ -1041,24 +1041,24 @@ public class Game : MonoBehaviour{
 		}
 		//view
 		if(SellSpe_info == "-"){
-			var sae_text = sae.Find ("info/text").GetComponent<Text>();
-			sae_text.text = "今天没求购信息";
-			sae.Find("sell_").gameObject.SetActive(false);
-			sae.Find("snView").gameObject.SetActive(false);
+			var window_text = window.Find ("info/text").GetComponent<Text>();
+			window_text.text = "今天没求购信息";
+			window.Find("sell_").gameObject.SetActive(false);
+			window.Find("snView").gameObject.SetActive(false);
 			Debug.Log ("not buy info-----");
 		}else{
 
-			var sae_text = sae.Find ("info/text").GetComponent<Text>();
-			sae_text.text = getSellSpe_str();
+			var window_text = window.Find ("info/text").GetComponent<Text>();
+			window_text.text = getSellSpe_str();
 			//btAct
-			sae.Find("sell_").gameObject.SetActive(true);
+			window.Find("sell_").gameObject.SetActive(true);
 		}
 	}
 	
 	private void showSell(){
-		var song = cav.Find("sell");
-		song.gameObject.SetActive(true);
-		var up = song.Find("up");
+		var window = cav.Find("sell");
+		window.gameObject.SetActive(true);
+		var up = window.Find("up");
 		
 		int[] vals = new int[]{Egg0,Egg1,Egg2};
 		for(int i = 0;i<3;i++){
@@ -1077,11 +1077,11 @@ public class Game : MonoBehaviour{
 	
 	//handBook
 	private void showHandBook(){
-		var ca = cav.Find ("handBook");
-		ca.gameObject.SetActive (true);
-		Transform[] cas = new Transform[3];
+		var window = cav.Find ("handBook");
+		window.gameObject.SetActive (true);
+		Transform[] pages = new Transform[3];
 		for(int i = 0;i<3;i++){
-			cas[i] = GameObject.Find("hb"+i).transform;
+			pages[i] = GameObject.Find("hb"+i).transform;
 		}
 		for(int i = 0;i<3;i++){
 			for(int j = 0;j<2;j++){
@@ -1090,9 +1090,9 @@ public class Game : MonoBehaviour{
 						var img = Instantiate (Resources.Load ("head_img")) as GameObject;
 						img.name = "head";
 						var tran = img.transform;
-						tran.SetParent(cas[i]);
+						tran.SetParent(pages[i]);
 						tran.localScale = Vector2.one;
-						var spr = getHeat_img(i,j,k);
+						var spr = getHead_img(i,j,k);
 						img.GetComponent<Image>().sprite = spr;
 					}
 				}
@@ -1117,7 +1117,7 @@ public class Game : MonoBehaviour{
 		}
 	}
 
-	private Sprite getHeat_img(int grade,int sex,int headType){
+	private Sprite getHead_img(int grade,int sex,int headType){
 		var spri = Resources.Load("head/"+grade+"/"+sex+"/m"+headType,typeof(Sprite)) as Sprite;
 		return spri;
 	}
@@ -1125,13 +1125,13 @@ public class Game : MonoBehaviour{
 
 
 	public void removedId(int id,bool removeSn = true){
-		if(removeSn)	removdSn_acts (id);
+		if(removeSn)	removeSn_acts (id);
 		// Deletes every saved field for this number, which frees it for getFreeNob, and then drops
 		// it from its pen list.
 		for(int j = 0;j<sn_key.Length;j++)	PlayerPrefs.DeleteKey(sn_key[j]+id);
 		removeId_farm (id);
 	}
-	private void removdSn_acts(int id){
+	private void removeSn_acts(int id){
 		for(int j = 0;j<2;j++){
 			var tra = sn_items[j];
 			for(int i = tra.childCount-1;i>=0;i--){
@@ -1158,28 +1158,28 @@ public class Game : MonoBehaviour{
 		var content = window.GetChild(0).GetChild(0);
 		// Scans ids 0..191 (16 × 12). Pets numbered above that are never offered here, even though
 		// getFreeNob can hand out numbers up to 999.
-		int len = farm_cap*farm_tatol_count;
+		int len = farm_cap*farm_total_count;
 		bool has = false;//是否有符合条件的
 		for(int i = 0;i<len;i++){
 			int grade = PlayerPrefs.GetInt ("grade" + i,-1);
 			int sex = PlayerPrefs.GetInt ("sex"+i,-1);
 			float weight = PlayerPrefs.GetFloat ("weight" + i);
 			if(grade == grade_res && sex == sex_res && weight >= weight_res){
-				var ca = Instantiate(Resources.Load("head_img")) as GameObject ;
-				ca.transform.SetParent(content);
-				Tool.addBt_act(ca.transform);
+				var offer = Instantiate(Resources.Load("head_img")) as GameObject ;
+				offer.transform.SetParent(content);
+				Tool.addBt_act(offer.transform);
 				int hType = PlayerPrefs.GetInt("head_type" + i);
-				ca.GetComponent<Image>().sprite = getHeat_img(grade_res,sex_res,hType);
-				ca.transform.localScale = Vector2.one;
+				offer.GetComponent<Image>().sprite = getHead_img(grade_res,sex_res,hType);
+				offer.transform.localScale = Vector2.one;
 				int val = (int)getPrice(i);
 				// The bonus is 30% plus 10% per grade. For example, a gold pet (grade 2) priced
 				// $10000 gets +$5000.
-				int val1 = (int)(val*(0.3f + grade_res*0.1f));
-				ca.transform.GetChild(0).GetComponent<Text>().text = "$" + val;
-				ca.transform.GetChild(1).GetComponent<Text>().text = "+$" + val1;
+				int bonus = (int)(val*(0.3f + grade_res*0.1f));
+				offer.transform.GetChild(0).GetComponent<Text>().text = "$" + val;
+				offer.transform.GetChild(1).GetComponent<Text>().text = "+$" + bonus;
 				// The offer's name carries "total,id". The "sell_spe" tag branch in buttonDown
 				// parses these two values back.
-				ca.name = (val+val1) + "," + i;
+				offer.name = (val+bonus) + "," + i;
 				has = true;
 			}
 		}
@@ -1555,10 +1555,10 @@ public class Game : MonoBehaviour{
 			break;
 		case "into0":
 			float t = 0.5f;
-			var acts_song = GameObject.Find ("acts").transform;
+			var acts_tr = GameObject.Find ("acts").transform;
 			currentAct_index = 0;
 			//play ani
-			acts_song.DOLocalMoveX(0,t);
+			acts_tr.DOLocalMoveX(0,t);
 			lock_screen(t);
 			Debug.Log ("current act index=" + currentAct_index);
 			break;
