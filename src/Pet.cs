@@ -28,7 +28,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     Vector2 pre_pt;
 
     
-    int time_a = 0,//1秒
+    int time_flush = 0,//1秒
         time_bian = 0,
         time_move = 2950;
 
@@ -238,8 +238,8 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
         {
             PlayerPrefs.SetFloat("weight"+nober_,value);
             // Size grows linearly with weight: 0.5 gives 0.715, 50 gives 2.2.
-            float bg = 0.7f+value*0.03f;
-            gameObject.transform.localScale = new Vector2(bg,bg);
+            float scale = 0.7f+value*0.03f;
+            gameObject.transform.localScale = new Vector2(scale,scale);
         }
     }
     public string Heat_time//发情进入时间或与异性交配结束时间
@@ -292,45 +292,45 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     void FlushInfo()
     {
         setSleepData(Game.instance.Sleep);
-        float weig = 0;
+        float weight = 0;
         float bgw = Begin_weight;
         string bg_time = Begin_time;
-        float day = Tool.getSecondToNow(bg_time);
+        float grow_second = Tool.getSecondToNow(bg_time);
         string now_time = DateTime.Now.ToString();
         //最大饥饿
         float grow_max_second = Tool.getSecond(now_time,grow_point);
         // Before the growth end point, weight rises from the baseline for the whole elapsed time.
         if(grow_max_second <= 0)
         {
-            weig = (bgw+grow_speed*day);
+            weight = (bgw+grow_speed*grow_second);
         }
         else
         {
-            float count_day = 0;
-            float reduce_day = Tool.getSecond(bg_time,grow_point);
+            float count_second = 0;
+            float reduce_second = Tool.getSecond(bg_time,grow_point);
             // Past the end point, weight rises up to grow_point and then falls at the same rate.
             // Grade 0 fed at the baseline: +3.0 at 5 h, then 2.4 one hour later.
-            if(reduce_day <= 0)
+            if(reduce_second <= 0)
             {
-                count_day = Tool.getSecond(grow_point,bg_time)+Tool.getSecond(grow_point,now_time);
+                count_second = Tool.getSecond(grow_point,bg_time)+Tool.getSecond(grow_point,now_time);
             }
             else
             {
                 // The baseline is already past the end point, so this is negative and weight only
                 // drops.
-                count_day = Tool.getSecond(bg_time,now_time);
+                count_second = Tool.getSecond(bg_time,now_time);
             }
-            weig = (bgw+grow_speed*count_day);
+            weight = (bgw+grow_speed*count_second);
             // Starvation is checked only on the falling side of the curve.
-            if(weig < init_weight)
+            if(weight < init_weight)
             {
                 Die(0);
                 return;
             }
         }
-        Weight = weig;
+        Weight = weight;
         // 50 is the overweight death limit; the weight is still stored first.
-        if(weig >= 50)
+        if(weight >= 50)
         {
             Die(3);
             return;
@@ -338,16 +338,16 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
 
         if(openHeat())
         {
-            float wd = Tool.getSecondToNow(Heat_time);
+            float heat_second = Tool.getSecondToNow(Heat_time);
             // A full cycle has passed. An unmated pet loses 1 and is marked as finished; a mated
             // one starts a new heat.
-            if(wd > heat_inv)
+            if(heat_second > heat_inv)
             {
                 if(Combined == 0)
                 {
                     Begin_weight--;
                     // finishCombin resets Heat_time and calls FlushInfo again. The nested call
-                    // sees wd near 0, so it does not come back here.
+                    // sees heat_second near 0, so it does not come back here.
                     finishCombin();
                 }
                 else
@@ -360,8 +360,8 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                 transform.Find("head").GetComponent<Image>().color = new Color(1f,0.73f,0.73f,1);
                 // The warning starts heatWarn_hour+Grade hours before the cycle ends. Grade 0:
                 // 86400 − 18000 = 68400 s.
-                int bt_dj = heat_inv-3600*(heatWarn_hour+Grade);
-                if(wd >= bt_dj)
+                int warn_second = heat_inv-3600*(heatWarn_hour+Grade);
+                if(heat_second >= warn_second)
                 {
                     transform.Find("head").GetComponent<Image>().DOColor(Color.white, 0.3f).SetLoops(50, LoopType.Yoyo);
                     // The hint flags are global keys, so each hint shows once per install, not
@@ -374,15 +374,14 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                 }
             }
         }
-        float day_st = Tool.getSecondToNow(Eat_time);
+        float eat_second = Tool.getSecondToNow(Eat_time);
         // Falls linearly from 1 at feeding to 0 at grow_duration and goes negative after. Below
         // 0.1 means 90% elapsed, which is 16200 s for grade 0.
-        float ky_bt = 1-day_st/grow_duration;
-        Hunger = ky_bt;
+        Hunger = 1-eat_second/grow_duration;
         if(Hunger <= 0.1f)
         {
             // Within 1 of the starvation weight the pet stops walking entirely.
-            if(weig-init_weight < 1)
+            if(weight-init_weight < 1)
             {
                 SetLegAnimated(false);
                 transform.DOKill();
@@ -400,18 +399,18 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                     Game.instance.info_list.Add(new Info("我腿变绿了,表示饿了,快拖我到进食区喂食",transform,2,5));
                 }
             }
-            Transform jt_ary = transform.Find("leg");
-            jt_ary.GetComponent<Image>().color = Tool.getColor(200,255,204,255);
+            Transform leg = transform.Find("leg");
+            leg.GetComponent<Image>().color = Tool.getColor(200,255,204,255);
         }
         
         
         
-        if(weig >= 5)
+        if(weight >= 5)
         {
             // A 50% roll on every refresh. openHeat is false only while Heat_time is "-", so this
             // starts the first heat only; later cycles come from heat_inv.
-            int tr_val = UnityEngine.Random.Range(0,2);
-            if(tr_val == 0 && !openHeat())//发情
+            int heat_roll = UnityEngine.Random.Range(0,2);
+            if(heat_roll == 0 && !openHeat())//发情
             {
                 startHeating();
                 if(PlayerPrefs.GetInt("heat_info",0) == 0)
@@ -436,10 +435,10 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     {
         Heat_time = System.DateTime.Now.ToString();
         Combined = 1;
-        Image head_bt = transform.Find("head").GetComponent<Image>();
+        Image head = transform.Find("head").GetComponent<Image>();
 
-        head_bt.DOKill();
-        head_bt.color = Color.white;
+        head.DOKill();
+        head.color = Color.white;
         FlushInfo();
     }
     /// <summary>
@@ -495,10 +494,10 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
 
         changeGrow_start();
         // The food cost scales with grade: 0.1 for grade 0, 0.3 for grade 2.
-        float n_bl = food_inv*(1+Grade);
-        Game.instance.Food -= n_bl;
-        Transform jt_ary = transform.Find("leg");
-        jt_ary.GetComponent<Image>().color = Color.white;
+        float food_cost = food_inv*(1+Grade);
+        Game.instance.Food -= food_cost;
+        Transform leg = transform.Find("leg");
+        leg.GetComponent<Image>().color = Color.white;
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -540,8 +539,8 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     {
         bool b = false;
         var par_acts = Game.instance.gameScence.transform.Find("mid/acts");
-        var curren_act = par_acts.GetChild(Game.instance.currentAct_index);
-        var par_items = curren_act.Find("items");
+        var current_act = par_acts.GetChild(Game.instance.currentAct_index);
+        var par_items = current_act.Find("items");
         for(int i = 0,len = par_items.childCount;i < len;++i)
         {
             var r = par_items.GetChild(i);
@@ -565,10 +564,9 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                         script.canDrag = false;
                         canDrag = false;
 
-                        int r_og = Sex == 0 ? 10:-10;
-                        Vector2 cld_pt = new Vector2(r.localPosition.x+5,r.localPosition.y+r_og)
-                        ;
-                        transform.DOLocalMove(cld_pt,0.3f).OnComplete(
+                        int offset_y = Sex == 0 ? 10:-10;
+                        Vector2 mate_pt = new Vector2(r.localPosition.x+5,r.localPosition.y+offset_y);
+                        transform.DOLocalMove(mate_pt,0.3f).OnComplete(
                         delegate{
                             Game.instance.flashSn(this.transform,0.3f);
                             Game.instance.delay_do(delegate{
@@ -589,10 +587,10 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
                                     Transform egg_tr = g.transform;
                                     egg_tr.SetParent(Game.instance.cav);
                                     egg_tr.localScale = Vector2.zero;
-                                    Transform tmp_tr = r;
+                                    Transform female = r;
                                     // The egg appears below whichever partner is female (Sex 1).
-                                    if(Sex == 1){tmp_tr = transform;}
-                                    Vector2 egg_pt = Tool.get_coord(tmp_tr,Game.instance.cav);
+                                    if(Sex == 1){female = transform;}
+                                    Vector2 egg_pt = Tool.get_coord(female,Game.instance.cav);
                                     egg_tr.localPosition = new Vector2(egg_pt.x,egg_pt.y-50);
 
                                     egg_tr.DOScale(Vector2.one,0.5f).OnComplete(
@@ -719,7 +717,7 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
     {
         if(Game.instance.Sleep == 1 || canDrag == false)return -1;
         SetLegAnimated(true);
-        float dration = 59;
+        float duration = 59;
         
         Vector3[] vs = new Vector3[3];
         for(int i = 0;i < 3;++i)
@@ -728,20 +726,20 @@ public class Pet : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHandle
             int ry = UnityEngine.Random.Range(-2,3)*100;
             vs[i] = new Vector3(rx,ry,0);
         }
-        transform.DOLocalPath(vs,dration,PathType.CatmullRom,PathMode.Full3D,10);
+        transform.DOLocalPath(vs,duration,PathType.CatmullRom,PathMode.Full3D,10);
 
-        return dration;
+        return duration;
     }
     private void FixedUpdate()
     {
-        // At a 0.02 s fixed step, 1500 ticks is 30 s. time_a starts at 0, so the first tick
+        // At a 0.02 s fixed step, 1500 ticks is 30 s. time_flush starts at 0, so the first tick
         // already refreshes.
-        if(time_a % (60*25) == 0)
+        if(time_flush % (60*25) == 0)
         {
-            time_a = 0;
+            time_flush = 0;
             FlushInfo();
         }
-        time_a ++;
+        time_flush ++;
         if(Weight >= 1)
         {
             if(time_bian % 500 == 0)

@@ -164,12 +164,12 @@ public class Tool : MonoBehaviour
     }
     public static Transform loadTr(string name)
     {
-        GameObject reg = Instantiate ( Resources.Load (name) ) as GameObject;
-        Transform Sn = reg.transform;
-        reg.name = name;
-        Sn.SetParent(Game.instance.cav);
-        Sn.localScale = Vector2.one;
-        return Sn;
+        GameObject obj = Instantiate ( Resources.Load (name) ) as GameObject;
+        Transform tr = obj.transform;
+        obj.name = name;
+        tr.SetParent(Game.instance.cav);
+        tr.localScale = Vector2.one;
+        return tr;
     }
     /// <summary>
     /// Takes channels in 0–255 and converts them to Unity's 0–1 range.
