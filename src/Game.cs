@@ -981,9 +981,8 @@ public class Game : MonoBehaviour{
 		window.gameObject.SetActive (true);
 
 		var its = window.Find ("items");
-		// i only counts the loop down. The buttons are walked in order j = 0..count-1, and each
-		// index j is also the pen number.
-		for(int i = its.childCount-1,j=0;i>=0;i--,j++){
+		// Each button's index j is also the pen number.
+		for(int j = 0;j<its.childCount;j++){
 			var bt = its.GetChild(j);
 			var text = bt.GetChild(0).GetComponent<Text>();
 
